@@ -1,0 +1,19 @@
+namespace Torvodex.Alea.NetAPI
+{
+    using System;
+    using Flat = Torvodex.Alea.NetAPI.Flat;
+
+    
+    internal static class ClassFactory
+    {
+        public static void InitClassFactory()
+        {
+            Flat.AleaApi.InitClassFactory(CreateException);
+        }
+
+        private static object CreateException(String message, Int32 aleaErrorCode)
+        {
+            return new AleaException(message, aleaErrorCode);
+        }
+    }
+}
