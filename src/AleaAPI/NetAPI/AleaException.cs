@@ -3,7 +3,7 @@ namespace Torvodex.Alea.NetAPI
     using System;
 
     
-    public class AleaException : Exception
+    public class AleaException : Exception, IAleaException
     {
         #region Members
         private readonly Int32 _aleaErrorCode = -1;
@@ -16,6 +16,22 @@ namespace Torvodex.Alea.NetAPI
             _aleaErrorCode = aleaErrorCode;
         }
 
+        public AleaException(String message)
+            : base(message)
+        {
+        }
+
+        public AleaException(String message, Exception innerException)
+            : base(message, innerException)
+        {
+        }
+        #endregion
+
+        #region IAleaException Members
+        public Int32 AleaErrorCode
+        {
+            get { return _aleaErrorCode; }
+        }
         #endregion
     }
 }

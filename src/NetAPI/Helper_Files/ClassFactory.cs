@@ -1,7 +1,6 @@
 namespace Torvodex.Alea.NetAPI
 {
     using System;
-    using Flat = Torvodex.Alea.NetAPI.Flat;
 
     
     internal static class ClassFactory

@@ -383,7 +383,7 @@ namespace Torvodex.Alea.NetAPI
                             case -1:
                                 break;
                             case -2:
-                                WriteToOtput(destination, values[values.Count-1]);
+                                WriteToOtput(destination, values[this.CoordinatesCount]);
                                 break;
                             case -3:
                                 WriteToOtput(destination, values[values.Count - 1]);

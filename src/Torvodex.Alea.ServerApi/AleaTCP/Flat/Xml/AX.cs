@@ -7,7 +7,7 @@ namespace Torvodex.Alea.ServerApi
 	/// </summary>
 	internal static class AX
 	{		
-		public const string ALEAURI             = "http://www.vendor.example";
+		public const string ALEAURI             = "http://www.olapvendor.example";
 
 		public const string ALEAPREFIX          = "Alea";
 
