@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Xml.Linq;
 
 using Torvodex.Alea.NetAPI;
@@ -37,12 +38,20 @@ namespace Alea.NetAPI.Tests
 		}
 
 		/// <summary>
-		/// Copies the database and opens it as admin in a new store.
+		/// Copies the database, named after the calling test, and opens it as admin in a new store.
 		/// </summary>
-		public static IServer Open( string name )
+		public static IServer Open( [CallerMemberName] string name = null )
 		{
 			Copy( name );
-			IServer server = new AleaNetApiConstructor().CreateStore().CreateServer( "localhost/" + name );
+			return Session( "localhost/" + name );
+		}
+
+		/// <summary>
+		/// Opens a further session, in a new store, on a database that is already open.
+		/// </summary>
+		public static IServer Session( string serverDatabaseName )
+		{
+			IServer server = new AleaNetApiConstructor().CreateStore().CreateServer( serverDatabaseName );
 			server.Connect( "admin", "secret" );
 			return server;
 		}
