@@ -238,8 +238,6 @@ namespace Torvodex.Alea.NetAPI.Flat
 				throw new StubServerException( ClientSupportErrorCodes.ECI_BAD_PARAM, "A consolidated cell cannot be written" );
 			}
 
-			string key = Key( coordinates );
-			bool existed = Cells.Remove( key );
 			if( value != null )
 			{
 				if( coordinates.Any( e => e.Text ) )
@@ -255,6 +253,12 @@ namespace Torvodex.Alea.NetAPI.Flat
 					}
 					value = number;
 				}
+			}
+
+			string key = Key( coordinates );
+			bool existed = Cells.Remove( key );
+			if( value != null )
+			{
 				Cells[ key ] = value;
 			}
 			Calculated.Clear();

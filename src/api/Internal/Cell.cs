@@ -146,7 +146,8 @@ namespace Torvodex.Alea.NetAPI
 
 		public string ToStringNull()
 		{
-			return Convert.ToString( Value, CultureInfo.CurrentCulture );
+			object value = Value;
+			return value == null ? null : Convert.ToString( value, CultureInfo.CurrentCulture );
 		}
 
 		public double ToDouble()
