@@ -663,6 +663,7 @@ namespace Torvodex.Alea.NetAPI.Flat
 
 		public static string Ticket( int clientSlot, int serverHandle )
 		{
+			CheckSlot( clientSlot );
 			StubSession session = Session( serverHandle );
 			string ticket = Guid.NewGuid().ToString( "N" );
 			_tickets[ ticket ] = session;

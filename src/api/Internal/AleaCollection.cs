@@ -39,7 +39,7 @@ namespace Torvodex.Alea.NetAPI
 
 		protected virtual void Load()
 		{
-			if( _invalid || _collection == null )
+			if( _invalid )
 			{
 				_collection = _loader( _loaderParams );
 				_dictionary = null;
