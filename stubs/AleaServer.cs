@@ -187,9 +187,13 @@ namespace Torvodex.Alea.NetAPI.Flat
 			else
 			{
 				flags |= ServerConstants.CS_CONSOLIDATED;
-				if( text || !Calculated.TryGetValue( key, out value ) )
+				if( text )
 				{
-					value = text ? null : Consolidate( coordinates );
+					value = null;
+				}
+				else if( !Calculated.TryGetValue( key, out value ) )
+				{
+					value = Consolidate( coordinates );
 					Calculated[ key ] = value;
 				}
 			}
