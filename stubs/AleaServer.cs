@@ -473,13 +473,18 @@ namespace Torvodex.Alea.NetAPI.Flat
 
 		#region Saving and clearing
 
+		private static XElement CubeElement( XDocument document, StubCube cube )
+		{
+			return document.Root.Elements( "Cube" ).First( c => string.Equals( ( string )c.Attribute( "Name" ), cube.Name, StringComparison.OrdinalIgnoreCase ) );
+		}
+
 		/// <summary>
 		/// Writes the cube's cells and notes into the database file.
 		/// </summary>
 		public void SaveCube( StubCube cube )
 		{
 			XDocument document = XDocument.Load( Path );
-			XElement x = document.Root.Elements( "Cube" ).First( c => string.Equals( ( string )c.Attribute( "Name" ), cube.Name, StringComparison.OrdinalIgnoreCase ) );
+			XElement x = CubeElement( document, cube );
 			x.Elements( "Cell" ).Remove();
 			foreach( string key in cube.Cells.Keys.Union( cube.Notes.Keys, StringComparer.OrdinalIgnoreCase ) )
 			{
@@ -529,7 +534,7 @@ namespace Torvodex.Alea.NetAPI.Flat
 		/// </summary>
 		public void ReloadCube( StubCube cube )
 		{
-			XElement x = XDocument.Load( Path ).Root.Elements( "Cube" ).First( c => string.Equals( ( string )c.Attribute( "Name" ), cube.Name, StringComparison.OrdinalIgnoreCase ) );
+			XElement x = CubeElement( XDocument.Load( Path ), cube );
 			Cubes[ Cubes.IndexOf( cube ) ] = LoadCube( x );
 		}
 
