@@ -195,6 +195,12 @@ namespace Alea.NetAPI.Tests
 			StringWriter text = new StringWriter();
 			import.Export( text );
 			Assert.Equal( "\"Coffee\";\"Oslo\";3,5;" + Environment.NewLine + "\"Tea\";\"Rome\";1,5;cheap" + Environment.NewLine, text.ToString() );
+
+			trade.PutCellNote( "two\nlines\r\n", "Rome", "Tea", "Price" );
+			text = new StringWriter();
+			import.Export( text );
+			Assert.True( import.Import( new StringReader( text.ToString() ) ) );
+			Assert.Equal( "two\nlines\r\n", trade.GetCellNote( "Rome", "Tea", "Price" ) );
 		}
 	}
 }

@@ -479,12 +479,14 @@ namespace Torvodex.Alea.NetAPI
         {
             stringBuilder.Length = 0;
             bool escaping = false;
+            int decodedLength = 0;
             while (linePos < line.Length && line[linePos] != _delimiter)
             {
                 char c = line[linePos];
                 if (escaping)
                 {
                     DecodeEscapeSequence(stringBuilder, c);
+                    decodedLength = stringBuilder.Length;
                     escaping = false;
                 }
                 else if (this._useEscapeSequences && c == this._escapeCharacter)
@@ -503,8 +505,8 @@ namespace Torvodex.Alea.NetAPI
             }
             linePos++; // skip the delimiter
             
-            // strip trailing white space, if any
-            while (stringBuilder.Length > 0 && Char.IsWhiteSpace(stringBuilder[stringBuilder.Length-1]))
+            // strip trailing white space, if any, but keep what escape sequences decoded
+            while (stringBuilder.Length > decodedLength && Char.IsWhiteSpace(stringBuilder[stringBuilder.Length-1]))
             {
                 stringBuilder.Length -= 1;
             }
