@@ -96,8 +96,8 @@ namespace Torvodex.Alea.NetAPI
             {
                 _dimensionDescriptions[i] = new CoordinateDescription(i);
             }
-            _valueDescription = new CoordinateDescription(-2);
-            _noteDescription = new CoordinateDescription(-3);
+            _valueDescription = new CoordinateDescription((int)IEColumnType.Value);
+            _noteDescription = new CoordinateDescription((int)IEColumnType.Note);
         }
 
         private void SetDefaultCoordinates()
@@ -107,8 +107,8 @@ namespace Torvodex.Alea.NetAPI
             {
                 _dimensionDescriptions[i] = new CoordinateDescription(i, i);
             }
-            _valueDescription = new CoordinateDescription(-2, i);
-            _noteDescription = new CoordinateDescription(-3);
+            _valueDescription = new CoordinateDescription((int)IEColumnType.Value, i);
+            _noteDescription = new CoordinateDescription((int)IEColumnType.Note);
         }
         
         
@@ -189,7 +189,7 @@ namespace Torvodex.Alea.NetAPI
             int missingCount = 0;
             foreach (int col in this._columnsDescription)
             {
-                if (col == -1)
+                if (col == (int)IEColumnType.Ignore)
                 {
                     missingCount++;
                 }
@@ -225,13 +225,13 @@ namespace Torvodex.Alea.NetAPI
             }
             for (int i = 0; i < this._columnsDescription.Length; i++)
             {
-                this._columnsDescription[i] = -1;
+                this._columnsDescription[i] = (int)IEColumnType.Ignore;
             }
             foreach (CoordinateDescription cd in this.AllCoordinates)
             {
                 if (cd.Type == CoordinateDescriptionType.Column)
                 {
-                    if (this._columnsDescription[cd.Column] != -1)
+                    if (this._columnsDescription[cd.Column] != (int)IEColumnType.Ignore)
                     {
                         return false;
                     }
@@ -248,11 +248,11 @@ namespace Torvodex.Alea.NetAPI
         public ICoordinateDescription this[int index]
         {
             get {
-                if (index == -2)
+                if (index == (int)IEColumnType.Value)
                 {
                     return _valueDescription;
                 }
-                if (index == -3)
+                if (index == (int)IEColumnType.Note)
                 {
                     return _noteDescription;
                 }
@@ -380,12 +380,12 @@ namespace Torvodex.Alea.NetAPI
                         }
                         switch(this._columnsDescription[i])
                         {
-                            case -1:
+                            case (int)IEColumnType.Ignore:
                                 break;
-                            case -2:
+                            case (int)IEColumnType.Value:
                                 WriteToOtput(destination, values[this.CoordinatesCount]);
                                 break;
-                            case -3:
+                            case (int)IEColumnType.Note:
                                 WriteToOtput(destination, values[values.Count - 1]);
                                 break;
                             default:
@@ -551,7 +551,7 @@ namespace Torvodex.Alea.NetAPI
                 {
                     foreach (int i in this._columnsDescription)
                     {
-                        if (i == -1)
+                        if (i == (int)IEColumnType.Ignore)
                         {
                             while (linePos < line.Length && line[linePos] != this._delimiter)
                             {
@@ -569,7 +569,7 @@ namespace Torvodex.Alea.NetAPI
                             }
                             continue;
                         }
-                        if (i == -2)
+                        if (i == (int)IEColumnType.Value)
                         {
                             if (this._quoteValues && this._cultureInfo != null && stringBuilder[0] != '"')
                             {
@@ -587,7 +587,7 @@ namespace Torvodex.Alea.NetAPI
                                 numericValue = stringBuilder.ToString();
                             }
                         }
-                        else if (i == -3)
+                        else if (i == (int)IEColumnType.Note)
                         {
                             noteValue = stringBuilder.ToString();
                         }
@@ -622,7 +622,7 @@ namespace Torvodex.Alea.NetAPI
                     continue;
                 }
 
-                if (request.TotalSize > 1040000)
+                if (request.TotalSize > BTDataPutValueRequest.MaxTotalSize)
                 {
                     if (! SendRequest(request, errorLog))
                     {
