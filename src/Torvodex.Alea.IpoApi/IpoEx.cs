@@ -5,6 +5,7 @@ namespace Torvodex.Alea.IpoApi
     using System.Collections.Generic;
     using Torvodex.Alea.NetAPI;
     using Torvodex.Alea.ServerApi;
+    using Torvodex.Alea.ErrorCodes;
 
     
     internal static class IpoEx
@@ -50,7 +51,7 @@ namespace Torvodex.Alea.IpoApi
 
             if (requieredCount != elements.Count)
             {
-                throw new AleaException("The elements provided to this function do not match the number of dimensions of this cube", 2314) ;
+                throw new AleaException("The elements provided to this function do not match the number of dimensions of this cube", (int)VBApiErrorCodes.MDSVBAERR_WRONG_DIMCOUNT) ;
             }
 
             Ipo.CallBegin(cursor, function);
@@ -92,7 +93,7 @@ namespace Torvodex.Alea.IpoApi
             Ipo.SetName(cursor, element);
             IpoEx.Call(cursor);
             //We ask for info, but we need the db, so we need rights to it.
-            if ((Ipo.GetFlags(cursor) & 128) != 0)
+            if ((Ipo.GetFlags(cursor) & ServerConstants.MDS_ET_NORIGHTS) != 0)
             {
                 throw new AleaException("You have no rights.", 34);
             }
@@ -108,7 +109,7 @@ namespace Torvodex.Alea.IpoApi
 
                 while (Ipo.GetNextItem(cursor))
                 {   //Per Definition the only Eigenschaften returned by getmultipleitems is less than 128
-                    if ((Ipo.GetFlags(cursor) & 128) == 0)
+                    if ((Ipo.GetFlags(cursor) & ServerConstants.MDS_ET_NORIGHTS) == 0)
                     {
                         elements.Add(new Element(cursor, dimension));
                     }

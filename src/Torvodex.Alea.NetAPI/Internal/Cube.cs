@@ -152,11 +152,11 @@ namespace Torvodex.Alea.NetAPI
 				_server.ServerHandle, UniFunction.GetCell, _name, elements, Dimensions.Count );
 
 			int flags = Ipo.GetFlags( _server.ServerHandle );
-			if( ( flags & 32 ) != 0 )
+			if( ( flags & ServerConstants.CS_MISSING ) != 0 )
 			{
 				return null;
 			}
-			else if( ( flags & 4 ) != 0 )
+			else if( ( flags & ServerConstants.CS_STRING ) != 0 )
 			{
 				return Ipo.GetSValue( _server.ServerHandle );
 			}
@@ -239,7 +239,7 @@ namespace Torvodex.Alea.NetAPI
 			}
 			else
 			{
-				BTDataPutValueRequest req = ( BTDataPutValueRequest )btRequest.FindOrCreateReq( _server, _name );
+				BTDataPutValueRequest req = btRequest.FindOrCreateReq( _server, _name );
 				req.AddRequest( value, elements );
 			}
 		}
@@ -314,7 +314,7 @@ namespace Torvodex.Alea.NetAPI
 			}
 			else
 			{
-				BTDataPutValueRequest req = ( BTDataPutValueRequest )btRequest.FindOrCreateReq( _server, _name );
+				BTDataPutValueRequest req = btRequest.FindOrCreateReq( _server, _name );
 				req.AddRequest( null, elements );
 			}
 		}

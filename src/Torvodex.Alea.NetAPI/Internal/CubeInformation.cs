@@ -49,7 +49,7 @@ namespace Torvodex.Alea.NetAPI
 			_lastUpdate = Ipo.GetStamp( serverHandle );
 			_baseValueCount = Ipo.GetValuesCount( serverHandle );
 			_calculatedValueCount = Ipo.GetCachedValuesCount( serverHandle );
-			_visible = ( Ipo.GetFlags( serverHandle ) & 512 ) != 0;
+			_visible = ( Ipo.GetFlags( serverHandle ) & ServerConstants.TI_VISIBLE ) != 0;
 		}
 
 		#endregion

@@ -158,7 +158,7 @@ namespace Torvodex.Alea.NetAPI
             Ipo.SetParam(_server.ServerHandle, 2);
             if ((ElementLoaderType)parameters == ElementLoaderType.Top)
             {
-                Ipo.SetId(_server.ServerHandle, 253);
+                Ipo.SetId(_server.ServerHandle, ServerConstants.MDS_TOP_LEVEL_IN_SUBSET);
             }
             IpoEx.Call(_server.ServerHandle);
 
@@ -196,7 +196,7 @@ namespace Torvodex.Alea.NetAPI
             Ipo.CallBegin(_server.ServerHandle,UniFunction.SelectSubset);
             Ipo.SetDimension(_server.ServerHandle, _name);
             Ipo.SetRefName(_server.ServerHandle, "*");
-            Ipo.SetFlags(_server.ServerHandle, 3);
+            Ipo.SetFlags(_server.ServerHandle, ServerConstants.SST_ALL);
             IpoEx.Call(_server.ServerHandle);
             Int32 count = Ipo.GetCount(_server.ServerHandle);
 

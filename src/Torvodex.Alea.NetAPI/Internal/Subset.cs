@@ -28,7 +28,7 @@ namespace Torvodex.Alea.NetAPI
 			_dimension = dimension;
 
 			_referenceName = Ipo.GetRefName(serverHandle);
-			_saveResultSet = (Ipo.GetFlags(serverHandle) & 64) != 0;
+			_saveResultSet = (Ipo.GetFlags(serverHandle) & ServerConstants.SST_SAVE_RESULT) != 0;
 			_type = (SubsetTypes)Ipo.GetCType(serverHandle);
 
 		}

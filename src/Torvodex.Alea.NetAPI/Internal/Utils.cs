@@ -2,6 +2,7 @@ namespace Torvodex.Alea.NetAPI
 {
 	using Torvodex.Alea.IpoApi;
 	using Torvodex.Alea.ServerApi;
+	using Torvodex.Alea.ErrorCodes;
 
 	using System;
 	using System.Text;
@@ -14,15 +15,15 @@ namespace Torvodex.Alea.NetAPI
 		{
 			if( element == null || element.Length <= 0 )
 			{
-				throw new AleaException( "Element name is empty", 2307 );
+				throw new AleaException( "Element name is empty", ( int )VBApiErrorCodes.MDSVBAERR_WRONG_SPEC_ARGUMENT );
 			}
-			if( element.Length >= 72 )
+			if( element.Length >= ServerConstants.EL_NAME_LENGTH )
 			{
-				throw new AleaException( "Element name is too long", 2307 );
+				throw new AleaException( "Element name is too long", ( int )VBApiErrorCodes.MDSVBAERR_WRONG_SPEC_ARGUMENT );
 			}
 			if( element.IndexOfAny( _invalidElementCharacters ) != -1 )
 			{
-				throw new AleaException( "Element name contains invalid characters", 2307 );
+				throw new AleaException( "Element name contains invalid characters", ( int )VBApiErrorCodes.MDSVBAERR_WRONG_SPEC_ARGUMENT );
 			}
 		}
 

@@ -5,6 +5,8 @@ using System.Text;
 using System.Xml;
 using System.Xml.XPath;
 using System.Globalization;
+using Torvodex.Alea.ErrorCodes;
+using Torvodex.Alea.ServerApi;
 
 namespace Torvodex.Alea.NetAPI
 {
@@ -44,7 +46,7 @@ namespace Torvodex.Alea.NetAPI
 
 			IXmlRequestWriter writer = _server.BuildXmlRequest("Cube", "ImportCells");
 			XmlWriter innerWriter = writer.XmlWriter;
-			innerWriter.WriteStartElement("CellBatch", @"http://www.olapvendor.example");
+			innerWriter.WriteStartElement("CellBatch", AX.ALEAURI);
 			innerWriter.WriteAttributeString("Cube", _table);
 			innerWriter.WriteAttributeString("Server", _server.Name);
 			if(stopOnFirstError)
@@ -59,7 +61,7 @@ namespace Torvodex.Alea.NetAPI
 			XPathNavigator navigator = output.ToXPathDocument().CreateNavigator();
 
 			XmlNamespaceManager pnsmgr = new XmlNamespaceManager(navigator.NameTable);
-			pnsmgr.AddNamespace("Alea", @"http://www.olapvendor.example");
+			pnsmgr.AddNamespace("Alea", AX.ALEAURI);
 			
 			XPathNavigator resultNavigator = navigator.SelectSingleNode("//Alea:Return", pnsmgr);
 			if(null != resultNavigator)
@@ -95,7 +97,7 @@ namespace Torvodex.Alea.NetAPI
 				throw new ArgumentNullException("elements");
 
 			if (elements.Count != _dimCount)
-				throw new AleaException("Wrong count of elements", 2307);
+				throw new AleaException("Wrong count of elements", (int)VBApiErrorCodes.MDSVBAERR_WRONG_SPEC_ARGUMENT);
 
 			
 			foreach(string element in elements)
